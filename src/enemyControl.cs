@@ -73,8 +73,7 @@ public class enemyControl : MonoBehaviour
                                                                     enemy1.transform.position.y,
                                                                     enemy1.transform.position.z), Quaternion.identity);
             temp.transform.Rotate(0, 0, 90);
-            // Sets the scale on the prefab asset, not on the spawned copy temp.
-            enemyFire.transform.localScale = new Vector3(40, 40, 40);
+            temp.transform.localScale = new Vector3(40, 40, 40);
             // Removes the shot after 10 seconds whether or not it hit.
             Destroy(temp, 10);
             currentTime = Time.timeSinceLevelLoad;
