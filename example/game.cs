@@ -24,10 +24,8 @@ public static class game
         Engine.scenes["menu"] = menu;
         Engine.scenes["level1"] = level1;
         Engine.quit = false;
-        Engine.held.Clear();
         SceneManager.LoadScene("menu");
         Engine.frame(0);
-        Engine.sounds.Clear();
     }
 
     /* "D Space 120": keys held for a count of frames; "enter Start", "leave Start", "click Start": the pointer */
@@ -85,7 +83,7 @@ public static class game
             GameObject ship = GameObject.FindGameObjectWithTag("Player");
             shown += $"ship {place(ship)} {ship.GetComponent<SpriteRenderer>().sprite.name} | timer {GameObject.Find("TextTimeCount").GetComponent<Text>().text}"
                 + $" | kills {GameObject.Find("TextKillCount").GetComponent<Text>().text} | enemies {count("enemy1")}, shots {count("playerFire")}, enemy shots {count("enemyFire")}"
-                + $" | nudger {place(GameObject.Find("nudger"))}";
+                + $" | background {place(GameObject.Find("background"))} | nudger {place(GameObject.Find("nudger"))}";
         }
         shown += " | sounds " + (Engine.sounds.Count == 0 ? "none" : string.Join(" ", Engine.sounds));
         Engine.sounds.Clear();

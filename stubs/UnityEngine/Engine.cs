@@ -39,14 +39,17 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     Vector3 p = a.transform.position, q = b.transform.position;
-                    if (Math.Sqrt((p.x - q.x) * (p.x - q.x) + (p.y - q.y) * (p.y - q.y)) < a.radius + b.radius && now.Add((a, b)) && !touching.Contains((a, b)))
+                    if (Math.Sqrt((p.x - q.x) * (p.x - q.x) + (p.y - q.y) * (p.y - q.y)) >= a.radius + b.radius)
+                        continue;
+                    now.Add((a, b));
+                    if (!touching.Contains((a, b)))
                     {
                         trigger(a, b);
                         trigger(b, a);
                     }
                 }
             touching = now;
-            foreach (var due in doomed.Where(d => d.due <= Time.timeSinceLevelLoad).ToList())
+            foreach ((Object thing, float due) due in doomed.Where(d => d.due <= Time.timeSinceLevelLoad).ToList())
             {
                 doomed.Remove(due);
                 objects.Remove(due.thing as GameObject);
