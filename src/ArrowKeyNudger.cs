@@ -15,8 +15,12 @@ public class ArrowKeyNudger : MonoBehaviour
 
     void OnGUI()
     { 
-        // OnGUI can run several times per frame, once per GUI event, so the move per frame varies
-        // with the number of events.
+        // OnGUI runs once per GUI event, several times per frame, so move only on the repaint,
+        // once a frame.
+        if (Event.current.type != EventType.Repaint)
+        {
+            return;
+        }
         if (Input.GetKey (KeyCode.LeftArrow))
         {
             Vector3 pos = transform.position;

@@ -30,7 +30,12 @@ namespace UnityEngine
                 send(script, "Start");
             }
             scripts.ForEach(s => send(s, "Update"));
-            scripts.ForEach(s => send(s, "OnGUI"));
+            /* OnGUI runs once per GUI event: at least a layout and a repaint each frame */
+            foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+            {
+                Event.current = new Event { type = type };
+                scripts.ForEach(s => send(s, "OnGUI"));
+            }
             /* trigger messages when two colliders begin to overlap */
             List<Collider2D> colliders = objects.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();

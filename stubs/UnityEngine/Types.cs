@@ -48,6 +48,14 @@ namespace UnityEngine
         public static float timeSinceLevelLoad { get; internal set; }
     }
 
+    public enum EventType { Layout, Repaint }
+
+    public class Event
+    {
+        public static Event current { get; internal set; }
+        public EventType type { get; internal set; }
+    }
+
     public static class Input
     {
         public static bool GetKey(KeyCode key) => Engine.held.Contains(key);
