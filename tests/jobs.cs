@@ -1,4 +1,4 @@
-/* One test a job of shared/JOBS.md, through the example's scenes and the stand-in's frame loop */
+/* One test for each thing the game does, through the example's scenes and the stand-in's frame loop */
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
